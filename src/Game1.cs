@@ -92,11 +92,13 @@ namespace brateRen
         {
             tastiera = Keyboard.GetState();
 
-            // Pause is triggered on the P transition between the two stored states, not while P is
-            // held.
-            if (tastiera2.IsKeyDown(Keys.P) && tastiera.IsKeyUp(Keys.P))
+            // Pause is triggered on the P release (down in the stored state, up now), not while P is
+            // held; the release is consumed so the paused branch waits for the next one to resume.
+            if (paused == false && tastiera2.IsKeyDown(Keys.P) && tastiera.IsKeyUp(Keys.P))
+            {
                 paused = true;
-            tastiera = tastiera2;
+                tastiera2 = tastiera;
+            }
             if (paused == false)
             {
                 // Fixes the logic rate at 60 updates per second, so per-frame speeds and gravity
@@ -140,7 +142,7 @@ namespace brateRen
                 {
                     if (tastiera2.IsKeyDown(Keys.P) && tastiera.IsKeyUp(Keys.P))
                         paused = false;
-                    tastiera = tastiera2;
+                    tastiera2 = tastiera;
                 }
             }
         }
