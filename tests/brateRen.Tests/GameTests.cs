@@ -63,6 +63,21 @@ namespace brateRen.Tests
             return (List<Scenario>)typeof(Background).GetField("scenario", Hidden).GetValue(background);
         }
 
+        /// <summary>The spikes: the only elements on the ground line, 423 - 17.</summary>
+        private List<Scenario> Spikes()
+        {
+            return Field().Where(e => e.position.Y == 423 - 17).ToList();
+        }
+
+        /// <summary>The end or win screen is shown and Enter, and only Enter, closes the game from it.</summary>
+        private void ShownUntilEnterExits(string screen)
+        {
+            Assert.Equal(screen, Screen(game));
+            Assert.False(ExitRequested());
+            Frame(Keys.Enter);
+            Assert.True(ExitRequested());
+        }
+
         /// <summary>Whether the game asked to close since the last check.</summary>
         private bool ExitRequested()
         {
@@ -206,26 +221,23 @@ namespace brateRen.Tests
         public void Death_ASpikeKillsTheSquare_StopsTheField_ShowsTheEndScreen_AndEnterExits()
         {
             Play();
-            Scenario spike = Field().First(e => e.position.Y == 423 - 17);
+            Scenario spike = Spikes()[0];
             spike.position.X = Game1.square.position.X;
             Frame();
             Assert.True(Game1.square.dead);
             Frame();
             Assert.Equal("squarenull", ((Texture2D)typeof(Square).GetField("texture", Hidden).GetValue(Game1.square)).Name);
-            Assert.Equal("end", Screen(game));
             float x = Field()[0].position.X;
             Frame();
             Assert.Equal(x, Field()[0].position.X);
-            Assert.False(ExitRequested());
-            Frame(Keys.Enter);
-            Assert.True(ExitRequested());
+            ShownUntilEnterExits("end");
         }
 
         [Fact]
         public void Progress_EachPassedSpikeAddsFiveOnce_AndAtOneHundredTheWinScreenShows()
         {
             Play();
-            List<Scenario> spikes = Field().Where(e => e.position.Y == 423 - 17).ToList();
+            List<Scenario> spikes = Spikes();
             spikes[0].position.X = -100;
             Frame();
             Frame();
@@ -235,10 +247,7 @@ namespace brateRen.Tests
             spikes[1].position.X = -100;
             Frame();
             Assert.Equal(100, Game1.perc);
-            Assert.Equal("win", Screen(game));
-            Assert.False(ExitRequested());
-            Frame(Keys.Enter);
-            Assert.True(ExitRequested());
+            ShownUntilEnterExits("win");
         }
 
         [Fact]
