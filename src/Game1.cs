@@ -57,10 +57,10 @@ namespace brateRen
         /// </summary>
         public static bool collision(Scenario c)
         {
-            Rectangle tripCollision = new Rectangle((int)square.position.X, (int)square.position.Y, (int)+square.w, (int)square.h);
-            Rectangle carCollision = new Rectangle((int)c.position.X, (int)c.position.Y, (int)(c.w / c.scale), (int)(c.h / c.scale));
+            Rectangle squareCollision = new Rectangle((int)square.position.X, (int)square.position.Y, square.w, square.h);
+            Rectangle scenarioCollision = new Rectangle((int)c.position.X, (int)c.position.Y, (int)(c.w / c.scale), (int)(c.h / c.scale));
 
-            return tripCollision.Intersects(carCollision);
+            return squareCollision.Intersects(scenarioCollision);
         }
         /// LoadContent will be called once per game and is the place to load
         /// all of your content.
