@@ -29,19 +29,19 @@ namespace brateRen
                 switch (k)
                 {
                     case 0:
-                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_1"), 1280 + rand.Next(750), rand.Next(0+250), 1, 2, l, false, false));
+                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_1"), 1280 + rand.Next(750), rand.Next(250), 1, 2, l, false, false));
                         break;
                     case 1:
-                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_2"), 1280 + rand.Next(750), rand.Next(0 + 250), 2, 2, l, false, false));
+                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_2"), 1280 + rand.Next(750), rand.Next(250), 2, 2, l, false, false));
                         break;
                     case 2:
-                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_3"), 1280 + rand.Next(750), rand.Next(0 + 250), 1, 2, l, false, false));
+                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_3"), 1280 + rand.Next(750), rand.Next(250), 1, 2, l, false, false));
                         break;
                     case 3:
-                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_4"), 1280 + rand.Next(750), rand.Next(0 + 250), 2, 2, l, false, false));
+                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_4"), 1280 + rand.Next(750), rand.Next(250), 2, 2, l, false, false));
                         break;
                     case 4:
-                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_5"), 1280 + rand.Next(750), rand.Next(0 + 250), 1, 2, l, false, false));
+                        scenario.Add(new Scenario(content.Load<Texture2D>("cloud_5"), 1280 + rand.Next(750), rand.Next(250), 1, 2, l, false, false));
                         break;
                 }
                 // Each cloud gets a slightly higher layer than the previous one, giving a fixed
