@@ -172,28 +172,23 @@ namespace brateRen
             // shows the win screen.
             if (perc >= 100)
             {
-
-                {
-                    staticbackground.texture = Content.Load<Texture2D>("win");
-                    this.disegnatore(staticbackground);
-                    spriteBatch.DrawString(Game1.text, "Your Score: " + score, new Vector2(565, 465), Color.White);
-                    spriteBatch.DrawString(text, "PRESS [ENTER] TO EXIT", new Vector2(540, 670), Color.White);
-                    // Enter is also the start key, so the exit check runs only while an end screen
-                    // is shown.
-                    if (Keyboard.GetState().IsKeyDown(Keys.Enter))
-                        this.Exit();
-                }
+                staticbackground.texture = Content.Load<Texture2D>("win");
+                this.disegnatore(staticbackground);
+                spriteBatch.DrawString(Game1.text, "Your Score: " + score, new Vector2(565, 465), Color.White);
+                spriteBatch.DrawString(text, "PRESS [ENTER] TO EXIT", new Vector2(540, 670), Color.White);
+                // Enter is also the start key, so the exit check runs only while an end screen
+                // is shown.
+                if (Keyboard.GetState().IsKeyDown(Keys.Enter))
+                    this.Exit();
             }
             if (square.dead == true && perc < 100)
             {
-                {
-                    staticbackground.texture = Content.Load<Texture2D>("end");
-                    this.disegnatore(staticbackground);
-                    spriteBatch.DrawString(Game1.text, "Your Score: " + score, new Vector2(565, 465), Color.White);
-                    spriteBatch.DrawString(text, "PRESS [ENTER] TO EXIT", new Vector2(540, 670), Color.White);
-                    if (Keyboard.GetState().IsKeyDown(Keys.Enter))
-                        this.Exit();
-                }
+                staticbackground.texture = Content.Load<Texture2D>("end");
+                this.disegnatore(staticbackground);
+                spriteBatch.DrawString(Game1.text, "Your Score: " + score, new Vector2(565, 465), Color.White);
+                spriteBatch.DrawString(text, "PRESS [ENTER] TO EXIT", new Vector2(540, 670), Color.White);
+                if (Keyboard.GetState().IsKeyDown(Keys.Enter))
+                    this.Exit();
             }
 
             spriteBatch.End();//******FINE
